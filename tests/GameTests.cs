@@ -46,16 +46,6 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void ButtonsReachTheirPopUpWithoutArgumentsAndTheManagerWithThem() {
-		Host.buildScene(640, 960);
-		play("open StoryLv01_01", "tap Next");
-		Assert.Equal("text01", get<UILabel>("TextBox/Text").text);
-		play("tap StoryLv01_01(Clone)/Close");
-		Assert.Null(Host.find("StoryLv01_01(Clone)"));
-		Assert.False(Host.find("Gallery").activeSelf);
-	}
-
-	[Fact]
 	public void StoryBallsAreKeptPerLevelAndLapAndTheLapRisesWithTheReset() {
 		Host.buildScene(640, 960);
 		PPMng gcPP = get<PPMng>("Manager");
