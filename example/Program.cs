@@ -83,6 +83,50 @@ public static class Host {
 		goText.tag = "Story";
 		button(goText, "Close", EnumBtnTarget.Manager, "closeStoryItemPopUp", "Story");
 		prefab(goText);
+
+		StoryPreED gcPre = ending<StoryPreED>("StoryPreED");
+		gcPre.goWhite = white(gcPre.gameObject);
+		gcPre.goChoiceBtn = node(gcPre.gameObject, "ChoiceBtn");
+		StoryED1 gcED1 = ending<StoryED1>("StoryED1");
+		gcED1.goWhite = white(gcED1.gameObject);
+		gcED1.goED1Last = node(gcED1.gameObject, "ED1Last").add<UISprite>(s => s.spriteName = "ED1Last");
+		gcED1.goCancelBtn = button(gcED1.gameObject, "CancelBtn", EnumBtnTarget.PopUp, "closeThisObj");
+		StoryED2 gcED2 = ending<StoryED2>("StoryED2");
+		gcED2.gameObject.AddComponent<UISprite>();
+		gcED2.goWhite = white(gcED2.gameObject);
+		gcED2.goED2Last = node(gcED2.gameObject, "ED2Last").add<UISprite>(s => s.spriteName = "ED2Last");
+		gcED2.goCancelBtn = button(gcED2.gameObject, "CancelBtn", EnumBtnTarget.PopUp, "closeThisObj");
+		StoryED3 gcED3 = ending<StoryED3>("StoryED3");
+		gcED3.goWhite = white(gcED3.gameObject);
+		gcED3.goED3Last = node(gcED3.gameObject, "ED3Last").add<UISprite>(s => s.spriteName = "ED3Last");
+		gcED3.goCancelBtn = button(gcED3.gameObject, "CancelBtn", EnumBtnTarget.PopUp, "closeThisObj");
+		gcED3.goStoryED3BGM = node(gcED3.gameObject, "ED3BGM", false).add<AudioSource>(a => { a.clip = (AudioClip)Resources.Load("Sounds/ED3BGM"); a.loop = true; });
+		for (int i = 1; i <= 3; i++) {
+			button(gcPre.goChoiceBtn, "ED" + i, EnumBtnTarget.Manager, "openPopUp", "StoryED" + i);
+		}
+	}
+
+	/// <summary>
+	/// An ending's pop-up with Next, Text and Img, tagged as closeStoryItemPopUp finds it.
+	/// </summary>
+	static T ending<T>(string strName) where T : StoryED, new() {
+		GameObject go = node(null, strName);
+		go.tag = "EDStory";
+		button(go, "Next", EnumBtnTarget.PopUp, "nextText").add<UISprite>(s => s.spriteName = "button_next")
+			.add<TweenScale>(t => { t.to = new Vector3(1.2f, 1.2f, 1); t.duration = 0.8f; t.enabled = false; });
+		node(go, "Text").add<UILabel>().add<TweenAlpha>(t => t.enabled = false);
+		node(go, "Img").add<UISprite>().add<TweenAlpha>(t => t.enabled = false);
+		prefab(go);
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// The white flash of lightning, with its thunder.
+	/// </summary>
+	static GameObject white(GameObject goParent) {
+		return node(goParent, "White", false).add<UISprite>()
+			.add<TweenAlpha>(t => { t.to = 0f; t.duration = 0.3f; t.enabled = false; })
+			.add<AudioSource>(a => { a.clip = (AudioClip)Resources.Load("Sounds/thunder"); a.playOnAwake = false; });
 	}
 
 	/// <summary>
