@@ -104,6 +104,15 @@ public static class Host {
 		for (int i = 1; i <= 3; i++) {
 			button(gcPre.goChoiceBtn, "ED" + i, EnumBtnTarget.Manager, "openPopUp", "StoryED" + i);
 		}
+
+		prefab(node(null, "Money").add<UISprite>(s => s.spriteName = "coin").add<AudioSource>(a => a.playOnAwake = false)
+			.add<Rigidbody>().add<BoxCollider>().add<Money>());
+		prefab(node(null, "Trump").add<UISprite>(s => s.spriteName = "trump").add<UISpriteAnimation>()
+			.add<TweenPosition>().add<TweenAlpha>(t => t.enabled = false).add<Trump>());
+		prefab(node(null, "Smog").add<UISprite>(s => s.spriteName = "smog").add<TweenPosition>(t => t.enabled = false).add<SmogScroll>());
+		GameObject goSocial = node(null, "PopUpSocial").add<PopUpSocial>();
+		button(goSocial, "Close", EnumBtnTarget.PopUp, "closeThisObj");
+		prefab(goSocial);
 	}
 
 	/// <summary>
@@ -193,7 +202,7 @@ public static class Host {
 		if (strArrWord.Length == 0 || strArrWord[0].StartsWith("#")) return;
 		switch (strArrWord[0]) {
 		case "open":
-			need("Manager").SendMessage("openPopUp", new[] { strArrWord[1] });
+			MyLibrary.MyMethod.setInstantiate(need("Manager").GetComponent<GameMng>().strGameResPath + strArrWord[1]);
 			break;
 		case "tap":
 			if (!UICamera.touch(need(strArrWord[1]))) Console.WriteLine("(the tap reaches nothing)");
