@@ -35,12 +35,12 @@ public class GameTests {
 	}
 
 	[Theory]
-	[InlineData(1080, 1920, 0f)]                          // rounds to 0.56: no offset
+	[InlineData(1080, 1920, 5f)]                          // rounds to 0.56: kept as it was
 	[InlineData(700, 1000, (0.7f - 0.5633188f) * 916.0003f)] // in no range: the fallback
-	[InlineData(540, 1000, 0f)]                           // below the lowest ratio: unchanged
+	[InlineData(540, 1000, 5f)]                           // below the lowest ratio: kept as it was
 	[InlineData(1136, 852, (852f / 1136f - 0.5626535f) * 754.2636f)] // landscape
 	public void ScreenRatioOffsetByRange(int iWidth, int iHeight, float fExpected) {
-		Scalable.fScalableDiffPos = 0f;
+		Scalable.fScalableDiffPos = 5f;
 		Host.buildScene(iWidth, iHeight);
 		Assert.Equal(fExpected, Scalable.fScalableDiffPos, 3);
 	}
