@@ -10,18 +10,14 @@ public class iTween : MonoBehaviour {
 		return ht;
 	}
 
-	/// <summary>Shakes the object by up to the amounts given ("x", "y"), fading out over "time" (1 s), then puts it back.</summary>
+	/// <summary>Shakes the object sideways by up to "x", fading out over a second, then puts it back.</summary>
 	public static void ShakePosition(GameObject target, Hashtable args) {
-		target.AddComponent<iTween>().StartCoroutine(shake(target.transform, args));
+		target.AddComponent<iTween>().StartCoroutine(shake(target.transform, (float)args["x"]));
 	}
-	static IEnumerator shake(Transform tr, Hashtable args) {
+	static IEnumerator shake(Transform tr, float fX) {
 		Vector3 v3Start = tr.localPosition;
-		float fX = args.ContainsKey("x") ? (float)args["x"] : 0f;
-		float fY = args.ContainsKey("y") ? (float)args["y"] : 0f;
-		float fTime = args.ContainsKey("time") ? (float)args["time"] : 1f;
-		for (float t = 0f; t < fTime; t += Time.deltaTime) {
-			float fLeft = 1f - t / fTime;
-			tr.localPosition = v3Start + new Vector3(Random.Range(-fX, fX) * fLeft, Random.Range(-fY, fY) * fLeft, 0f);
+		for (float t = 0f; t < 1f; t += Time.deltaTime) {
+			tr.localPosition = v3Start + new Vector3(Random.Range(-fX, fX) * (1f - t), 0f, 0f);
 			yield return null;
 		}
 		tr.localPosition = v3Start;
