@@ -60,7 +60,7 @@ public class Money : MonoBehaviour
 		
 		//"対消滅"SE
 		gameObject.GetComponent<AudioSource>().clip = Resources.Load("Sounds/coin") as AudioClip;
-		gameObject.GetComponent<AudioSource>().PlayOneShot(gameObject.GetComponent<AudioSource>().clip);
+		gcGame.GetComponent<AudioSource>().PlayOneShot(gameObject.GetComponent<AudioSource>().clip);
 		
 		//コインのカウントを無しにする
 		GetComponent<BoxCollider>().enabled = false;

@@ -94,7 +94,7 @@ public class StoryED : MonoBehaviour {
     // Use this for initialization
     void Awake() { getObj(); }
 
-    void Start(){
+    protected void Start(){
         // Hides banner and icon ads while an ending plays.
         AdsManager.instance.ctrlShowBanner(1, false);
         AdsManager.instance.ctrlShowIcon(1, false);
@@ -240,6 +240,7 @@ public class StoryED1 : StoryED {
     };
 
 	void Start(){
+        base.Start();
         twaWhite = goWhite.GetComponent<TweenAlpha>();
         // Next stays disabled until the flashes end, about 3 seconds.
         thunder();
@@ -378,6 +379,7 @@ public class StoryED2 : StoryED {
 
 
 	void Start(){
+        base.Start();
         twaWhite = goWhite.GetComponent<TweenAlpha>();
         firstScene();
         gcPP.setCompEnd02();
@@ -559,6 +561,7 @@ public class StoryED3 : StoryED {
 
     void Start()
     {
+        base.Start();
         twaWhite = goWhite.GetComponent<TweenAlpha>();
         firstScene();
         gcPP.setCompEnd03();

@@ -27,6 +27,7 @@ public class StoryPreED : StoryED {
 
 	// Use this for initialization
 	void Start () {
+		base.Start ();
 		gcPPMng = GameObject.FindWithTag ("Manager").GetComponent<PPMng> ();
 		
 		goED1 = goChoiceBtn.transform.FindChild ("ED1").gameObject;

@@ -15,7 +15,9 @@ public class EndingTests {
 		Host.buildScene(640, 960);
 		PPMng gcPP = get<PPMng>("Manager");
 		gcPP.iNowlv = 3;
+		AdsManager.instance.bBannerShown = AdsManager.instance.bIconShown = true;
 		play("open StoryPreED");
+		Assert.False(AdsManager.instance.bBannerShown || AdsManager.instance.bIconShown);
 		Assert.Equal(1, PlayerPrefs.GetInt("NowEND"));
 		Assert.True(gcPP.getPPGetStoryBall(3, 1));
 		Assert.Equal(0, PlayerPrefs.GetInt("ScreenStoryBallNow", 1));
@@ -59,7 +61,9 @@ public class EndingTests {
 	[InlineData(3, "ED12", "")]
 	public void EndingPlaysItsLinesIsSavedAndResetsToTheNextLap(int iEnd, string strFirstImg, string strBgm) {
 		Host.buildScene(640, 960);
+		AdsManager.instance.bBannerShown = AdsManager.instance.bIconShown = true;
 		play("open StoryED" + iEnd);
+		Assert.False(AdsManager.instance.bBannerShown || AdsManager.instance.bIconShown);
 		Assert.Equal(strFirstImg, get<UISprite>("Img").spriteName);
 		Assert.Equal(1, PlayerPrefs.GetInt("CompEnd0" + iEnd));
 		Assert.Equal("StoryED" + iEnd + "Now", PlayerPrefs.GetString("EndingState"));

@@ -25,8 +25,14 @@ public class SceneryTests {
 			Host.find("CoinParticle").GetComponent<ParticleSystem>().loop = bLoop;
 			play("open Money");
 			Host.find("Money(Clone)").transform.localPosition = new Vector3(10, 20, 0);
+			System.IO.TextWriter twOut = System.Console.Out;
+			System.IO.StringWriter swLog = new System.IO.StringWriter();
+			System.Console.SetOut(swLog);
 			play("send Money(Clone) getMoney");
+			System.Console.SetOut(twOut);
 			Assert.Null(Host.find("Money(Clone)"));
+			// The collect sound plays on the Manager, which outlives the coin.
+			Assert.Contains("♪ Manager: one shot coin" + System.Environment.NewLine, swLog.ToString());
 			GameObject goParticle = Host.find("Panel2/CoinParticle(Clone)");
 			Assert.True(goParticle.activeInHierarchy);
 			Assert.Equal(20f, goParticle.transform.localPosition.y);
