@@ -158,7 +158,7 @@ namespace MyNgui {
 					// about 141.
 					if (fJudgeScaleDetailVertical < fSplitRatio){
 						/* {fJudgeArea-100}対0から，{fSplitRatio-fJudgeArea}だけ差が離れているため */
-						fJudgeAreaHalf = fSplitRatio - (float)fJudgeScaleDetailVertical;
+						fJudgeAreaHalf = fSplitRatio - fJudgeScaleDetailVertical;
 					} 
 					else {
 						/* もし、最低ラインである、56%を切った場合はこれ以上下げられないので，強制終了 */
@@ -185,7 +185,7 @@ namespace MyNgui {
 					
 					if (fJudgeScaleDetailHorizontal < fSplitRatio){
 						/* {fJudgeArea-100}対0から，{fSplitRatio-fJudgeArea}だけ差が離れているため */
-						fJudgeAreaHalf = fSplitRatio - (float)fJudgeScaleDetailHorizontal;
+						fJudgeAreaHalf = fSplitRatio - fJudgeScaleDetailHorizontal;
 					} 
 					else {
 						/* もし、最低ラインである、56%を切った場合はこれ以上下げられないので，強制終了 */
