@@ -80,12 +80,12 @@ public class Money : MonoBehaviour
 		MyMethod.setParrent(ref goParticle, ref gcGame.goPanel2,
 		                    Vector3.one, gameObject.transform.localPosition, EnumSortName.Under.ToString());
 		goParticle.SetActive(true);
-		ParticleSystem e1 = goParticle.GetComponent<ParticleSystem>();
+		ParticleSystem psParticle = goParticle.GetComponent<ParticleSystem>();
 		// Looped effects never finish by themselves, so stop and destroy helpers are added;
 		// non-looping ones are left as they are.
-		if (e1 != null && e1.loop){
-             e1.gameObject.AddComponent<CFX_AutoStopLoopedEffect>();
-             e1.gameObject.AddComponent<CFX_AutoDestructShuriken>();
+		if (psParticle != null && psParticle.loop){
+             psParticle.gameObject.AddComponent<CFX_AutoStopLoopedEffect>();
+             psParticle.gameObject.AddComponent<CFX_AutoDestructShuriken>();
         }
 		
 	}
