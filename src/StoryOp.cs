@@ -222,10 +222,10 @@ public class StoryOp : MonoBehaviour {
 		// The panel is forced fully opaque white and then tweened from alpha 1 to 0, so the first
 		// slide fades in from white.
 		goFade.GetComponent<UISprite>().color = new Color32(255,255,255,255);
-		TweenAlpha twaTmp = goFade.GetComponent<TweenAlpha>();
-		twaTmp.from=1.0f;
-		twaTmp.to=0.0f;
-		twaTmp.duration=2;
+		TweenAlpha twaFade = goFade.GetComponent<TweenAlpha>();
+		twaFade.from=1.0f;
+		twaFade.to=0.0f;
+		twaFade.duration=2;
 		MyLibrary.MyMethod.setParrent(ref goFade, ref Gm.goPanel5, Vector3.one, 
 		                              Vector3.zero, "Under");
 		// The wait matches the 2 s tween duration.
@@ -233,7 +233,7 @@ public class StoryOp : MonoBehaviour {
 		
 		Destroy(goFade);
 		goFade = null;
-		twaTmp = null;
+		twaFade = null;
 		
 		Resources.UnloadUnusedAssets();
 	}	
