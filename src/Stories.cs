@@ -676,8 +676,7 @@ public class StoryED3 : StoryED {
         // all.
         goNext.SetActive(false);
         //ざー
-        IEnumerator mainSECoroutine = waitForUpDownSE("DOWN", goStoryED3BGM);
-        StartCoroutine(mainSECoroutine);
+        StartCoroutine(waitForUpDownSE("DOWN", goStoryED3BGM));
         yield return new WaitForSeconds(2.5f);
         nextText();
         yield return new WaitForSeconds(2.5f);
