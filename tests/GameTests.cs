@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The rules that the jobs rest on: the screen ratio, buttons and saved progress.
+/// The rules that the game rests on: the screen ratio, buttons and saved progress.
 /// </summary>
 public class GameTests {
 	internal static void play(params string[] strArrLine) {

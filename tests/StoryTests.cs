@@ -3,7 +3,7 @@ using Xunit;
 using static GameTests;
 
 /// <summary>
-/// The story jobs played through the host's scene: the opening, the story pop-ups and texts.
+/// The stories played through the host's scene: the opening, the story pop-ups and texts.
 /// </summary>
 public class StoryTests {
 	[Fact]
