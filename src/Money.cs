@@ -59,8 +59,7 @@ public class Money : MonoBehaviour
 		gcGame.changeIconScale("Coin");
 		
 		//"対消滅"SE
-		gameObject.GetComponent<AudioSource>().clip = Resources.Load("Sounds/coin") as AudioClip;
-		gcGame.GetComponent<AudioSource>().PlayOneShot(gameObject.GetComponent<AudioSource>().clip);
+		gcGame.setOneShot("coin");
 		
 		//コインのカウントを無しにする
 		GetComponent<BoxCollider>().enabled = false;
